@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks a bot's body.
+public class BOT : MonoBehaviour {
+}

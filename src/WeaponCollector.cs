@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WeaponCollector : MonoBehaviour {
+	// Weapon prefabs, weakest first.
+	public GameObject[] Weapons;
+}
