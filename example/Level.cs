@@ -13,6 +13,14 @@ public class Level {
 		}
 		return g;
 	}
+	public static GameObject Child (GameObject g, string name) {
+		foreach (Transform t in g.transform) {
+			if (t.name == name) {
+				return t.gameObject;
+			}
+		}
+		return null;
+	}
 	static void HpBar (GameObject body) {
 		GameObject holder = Make ("hpBar", body);
 		GameObject bar = Make ("bar", holder);
@@ -85,12 +93,7 @@ public class Level {
 				bool first = bot.transform.position.x == GameObject.Find ("resp1").transform.position.x;
 				Console.WriteLine ("bot spawned at " + (first ? "resp1" : "resp2") + " with hp " + hp);
 			}
-			GameObject body = null;
-			foreach (Transform part in bot.transform) {
-				if (part.name == "_BodyMain") {
-					body = part.gameObject;
-				}
-			}
+			GameObject body = Child (bot, "_BodyMain");
 			if (Vector3.Distance (sword.transform.position, body.transform.position) < 1) {
 				Host.Collide (sword, body);
 			}

@@ -76,7 +76,7 @@ namespace UnityEngine {
 		public T GetComponent<T> () => comps.OfType<T> ().FirstOrDefault ();
 		public T AddComponent<T> () where T : Component => (T)Add (typeof (T));
 		public void SendMessage (string method, object value = null) {
-			if (!comps.OfType<MonoBehaviour> ().ToArray ().Aggregate (false, (found, b) => Host.Call (b, method, value) | found))
+			if (!Host.Send (this, method, value))
 				Console.WriteLine ("SendMessage " + method + " has no receiver!");
 		}
 		public static GameObject Find (string name) => Host.scene.FirstOrDefault (g => g.name == name && g.live);
@@ -288,8 +288,14 @@ namespace UnityEngine {
 			}
 		}
 		public static void Collide (GameObject a, GameObject b) {
-			foreach (var s in a.comps.OfType<MonoBehaviour> ().ToArray ()) Call (s, "OnCollisionEnter2D", new Collision2D { transform = b.transform });
-			foreach (var s in b.comps.OfType<MonoBehaviour> ().ToArray ()) Call (s, "OnCollisionEnter2D", new Collision2D { transform = a.transform });
+			Send (a, "OnCollisionEnter2D", new Collision2D { transform = b.transform });
+			Send (b, "OnCollisionEnter2D", new Collision2D { transform = a.transform });
+		}
+		// Calls the method on each of the object's scripts; false when none has it.
+		internal static bool Send (GameObject g, string method, object value) {
+			bool found = false;
+			foreach (var b in g.comps.OfType<MonoBehaviour> ().ToArray ()) found |= Call (b, method, value);
+			return found;
 		}
 		internal static IEnumerable<T> Scripts<T> () => scene.Where (g => g.live).SelectMany (g => g.comps.OfType<T> ());
 		static IEnumerable<GameObject> Tree (GameObject g) => g.transform.Cast<Transform> ().SelectMany (t => Tree (t.gameObject)).Prepend (g);

@@ -23,15 +23,7 @@ public class GameTests {
 		}
 	}
 	static T Find<T> (string name) => GameObject.Find (name).GetComponent<T> ();
-	static GameObject Child (GameObject g, string name) {
-		foreach (Transform t in g.transform) {
-			if (t.name == name) {
-				return t.gameObject;
-			}
-		}
-		return null;
-	}
-	static GameObject Body (string character) => Child (GameObject.Find (character), "_BodyMain");
+	static GameObject Body (string character) => Level.Child (GameObject.Find (character), "_BodyMain");
 	// The hero's sword after the first frames, moving at speed 20: a hit deals 20 / 10 * 10 * 0.7 = 14.
 	static WeaponMain Sword (float crit = 0) {
 		Load ();
@@ -104,11 +96,11 @@ public class GameTests {
 		Host.Collide (sword.gameObject, Body ("Bot(Clone)"));
 		Run (5);
 		Assert.InRange (Find<Stats> ("Bot(Clone)").hp, 20.9, 21.1);
-		Assert.NotNull (Child (Body ("Bot(Clone)"), "flameEffect(Clone)"));
+		Assert.NotNull (Level.Child (Body ("Bot(Clone)"), "flameEffect(Clone)"));
 		Run (5.5f);
 		Assert.InRange (Find<Stats> ("Bot(Clone)").hp, 15.9, 16.1);
 		Assert.Null (Find<fireDamage> ("Bot(Clone)"));
-		Assert.Null (Child (Body ("Bot(Clone)"), "flameEffect(Clone)"));
+		Assert.Null (Level.Child (Body ("Bot(Clone)"), "flameEffect(Clone)"));
 	}
 
 	[Fact]
@@ -125,7 +117,7 @@ public class GameTests {
 		Run (0.1f);
 		axe.SetPlayer (Body ("Bot(Clone)"));
 		Host.Frame (0.05f);
-		GameObject free = Child (axe.gameObject, "freeWeapon");
+		GameObject free = Level.Child (axe.gameObject, "freeWeapon");
 		Assert.True (axe.GetComponent<LineRenderer> ().enabled);
 		Assert.False (free.active);
 
@@ -138,7 +130,7 @@ public class GameTests {
 		Assert.Null (hit.transform.parent);
 		Run (1.6f);
 		foreach (string effect in new[] { "fireWeapon(Clone)", "electicWeapon(Clone)", "sunWeapon(Clone)" }) {
-			Assert.NotNull (Child (sword.gameObject, effect));
+			Assert.NotNull (Level.Child (sword.gameObject, effect));
 		}
 		Assert.False (axe.GetComponent<LineRenderer> ().enabled);
 		Assert.True (free.active);
@@ -165,9 +157,9 @@ public class GameTests {
 		hpBar[] bars = Object.FindObjectsOfType<hpBar> ();
 		GameObject trail = Level.Make ("trail");
 		trail.AddComponent<lerpVector3> ().mainHpBar = bars[0].hpbar;
-		Assert.Equal (new Color (1, 1, 1, 1), Child (bars[0].hpbar, "levelbar_shkala").GetComponent<SpriteRenderer> ().color);
+		Assert.Equal (new Color (1, 1, 1, 1), Level.Child (bars[0].hpbar, "levelbar_shkala").GetComponent<SpriteRenderer> ().color);
 		Assert.Same (bars[1].transform, bars[1].hpbar.transform.parent);
-		Assert.Equal (Color.red, Child (bars[1].hpbar, "levelbar_shkala").GetComponent<SpriteRenderer> ().color);
+		Assert.Equal (Color.red, Level.Child (bars[1].hpbar, "levelbar_shkala").GetComponent<SpriteRenderer> ().color);
 		Host.Collide (sword.gameObject, Body ("Bot(Clone)"));
 		Assert.Equal (0.65, bars[1].hpbar.transform.localScale.x, 3);
 		Find<Stats> ("HERO").DoDamage (50, 0);
@@ -344,7 +336,7 @@ public class GameTests {
 		AppMetrica.Instance.events.Clear ();
 		foreach (string reward in chests) {
 			ads.ShowRewarded_CallBack (reward);
-			Assert.Equal (new Vector3 (1, 1, 0), Child (GameObject.Find (reward), "b_shopItem").transform.position);
+			Assert.Equal (new Vector3 (1, 1, 0), Level.Child (GameObject.Find (reward), "b_shopItem").transform.position);
 		}
 		ads.ShowRewarded_CallBack ("ReceiveGameWeapon");
 		ads.ShowRewarded_CallBack ("DailyReward");
