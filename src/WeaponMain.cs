@@ -84,19 +84,19 @@ public class WeaponMain : MonoBehaviour {
 		if (timerEffectApply < 0 && timerEffectApply > -100) {
 			timerEffectApply = -500;
 			if (fireDamage > 0) {
-				GameObject Ob = (GameObject)Instantiate (GameObject.Find ("fireWeapon"), transform.position, transform.rotation);
-				Ob.transform.parent = transform;
-				Ob.transform.localPosition = Vector3.up * -1;
+				GameObject effect = Instantiate (GameObject.Find ("fireWeapon"), transform.position, transform.rotation);
+				effect.transform.parent = transform;
+				effect.transform.localPosition = Vector3.up * -1;
 			}
 			if (stunCoeficient > 1.5f) {
-				GameObject Ob = (GameObject)Instantiate (GameObject.Find ("electicWeapon"), transform.position, transform.rotation);
-				Ob.transform.parent = transform;
-				Ob.transform.localPosition = Vector3.up * -1;
+				GameObject effect = Instantiate (GameObject.Find ("electicWeapon"), transform.position, transform.rotation);
+				effect.transform.parent = transform;
+				effect.transform.localPosition = Vector3.up * -1;
 			}
 			if (chanceDisarm > 15) {
-				GameObject Ob = (GameObject)Instantiate (GameObject.Find ("sunWeapon"), transform.position, transform.rotation);
-				Ob.transform.parent = transform;
-				Ob.transform.localPosition = Vector3.up * -1;
+				GameObject effect = Instantiate (GameObject.Find ("sunWeapon"), transform.position, transform.rotation);
+				effect.transform.parent = transform;
+				effect.transform.localPosition = Vector3.up * -1;
 			}
 		}
 
@@ -139,7 +139,7 @@ public class WeaponMain : MonoBehaviour {
 					if (collision.transform.parent != lastPlayer.transform.parent) {
 						GetComponent<AudioSource> ().pitch = Random.Range (0.79f, 1.15f);
 						GetComponent<AudioSource> ().Play ();
-						GameObject txt = (GameObject)Instantiate (dmgText, transform.position, dmgText.transform.rotation);
+						GameObject txt = Instantiate (dmgText, transform.position, dmgText.transform.rotation);
 						txt.GetComponent<dmgTextEffect> ().enabled = true;
 						// chanceCrit is a percentage; Random.Range(0,100) gives integers 0 to 99.
 						if (Random.Range (0, 100) < chanceCrit) {
@@ -152,10 +152,10 @@ public class WeaponMain : MonoBehaviour {
 						// FIRE DAMAGE
 						if(fireDamage>0 && !collision.transform.parent.gameObject.GetComponent<fireDamage>()){
 							collision.transform.parent.gameObject.AddComponent<fireDamage>().dmg=fireDamage;
-							GameObject Ob = (GameObject)Instantiate (GameObject.Find ("flameEffect"), collision.transform.position, GameObject.Find ("flameEffect").transform.rotation);
-							Ob.transform.parent = collision.transform;
-							Ob.transform.localPosition = Vector3.zero;
-							Destroy(Ob.gameObject,10);
+							GameObject effect = Instantiate (GameObject.Find ("flameEffect"), collision.transform.position, GameObject.Find ("flameEffect").transform.rotation);
+							effect.transform.parent = collision.transform;
+							effect.transform.localPosition = Vector3.zero;
+							Destroy(effect,10);
 						}
 						// The number is appended after DoDamage, so a crit shows as "!" followed
 						// by the multiplied value.
@@ -174,20 +174,20 @@ public class WeaponMain : MonoBehaviour {
 			timerDamage = 0.5f;
 		}
 	}
-	void DoDamage(float dd,GameObject pp){
-		if (pp == null || pp.GetComponent<Stats>() == null) {
+	void DoDamage(float hitDamage,GameObject character){
+		if (character == null || character.GetComponent<Stats>() == null) {
 			return;
 		}
-		pp.GetComponent<Stats>().DoDamage(dd,stunCoeficient);
-		pp.GetComponent<Stats>().AddVelocity(GetComponent<Rigidbody2D>().velocity);
+		character.GetComponent<Stats>().DoDamage(hitDamage,stunCoeficient);
+		character.GetComponent<Stats>().AddVelocity(GetComponent<Rigidbody2D>().velocity);
 		if (Random.Range (0, 100) < chanceDisarm) {
-			pp.GetComponent<Stats>().DisarmCharacter();
+			character.GetComponent<Stats>().DisarmCharacter();
 		}
 		// lifeSteal is a percentage of the damage dealt: 20 heals 0.2 per point.
-		lastPlayer.transform.parent.GetComponent<Stats>().RestoreHp(dd*(lifeSteal/100));
+		lastPlayer.transform.parent.GetComponent<Stats>().RestoreHp(hitDamage*(lifeSteal/100));
 		// Only hits by the local hero shake the camera, with strength scaling to damage.
 		if (playerHero == lastPlayer) {
-			Camera.main.GetComponent<CameraShake>().ShakeCamera(dd*0.05f);
+			Camera.main.GetComponent<CameraShake>().ShakeCamera(hitDamage*0.05f);
 		}
 	}
 }
