@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class ads_go : MonoBehaviour {
-	private GameObject Rew;
 	public string loadLevel;
 	public bool showBanner;
 	
@@ -10,7 +9,6 @@ public class ads_go : MonoBehaviour {
 	public string adUnitIdInter;
 	public string adUnitIdReward;
 	private float gameTimer;
-	private string paramReward;
 	private int loads;
 	// Use this for initialization
 	void Start () {
@@ -113,20 +111,20 @@ public class ads_go : MonoBehaviour {
 		if(paramReward=="ReceiveGameWeapon"){
 			// Scene names must be numeric, or int.Parse throws. Level 7 gives max 16, min 6; with
 			// a random upper bound that is exclusive, indices run from 6 to 15.
-			int tempLevel=int.Parse(Application.loadedLevelName)+5;
-			int tempLevel2=0;
-			if(tempLevel>24){
-				tempLevel=24;
+			int maxIndex=int.Parse(Application.loadedLevelName)+5;
+			int minIndex=0;
+			if(maxIndex>24){
+				maxIndex=24;
 			}
-			if(tempLevel<16){
-				tempLevel=16;
+			if(maxIndex<16){
+				maxIndex=16;
 			}
-			tempLevel2 = tempLevel-10;
-			if(tempLevel2<2){
-				tempLevel2=2;
+			minIndex = maxIndex-10;
+			if(minIndex<2){
+				minIndex=2;
 			}
-			GameObject Ob=(GameObject)Instantiate(GameObject.Find("_WeaponCollector").GetComponent<WeaponCollector>().Weapons[Random.Range(tempLevel2,tempLevel)],GameObject.Find("HERO").transform.position + new Vector3(4.5f,0,0),transform.rotation);
-			Instantiate(GameObject.Find("weaponHere"),Ob.transform.position,Ob.transform.rotation);
+			GameObject weapon=Instantiate(GameObject.Find("_WeaponCollector").GetComponent<WeaponCollector>().Weapons[Random.Range(minIndex,maxIndex)],GameObject.Find("HERO").transform.position + new Vector3(4.5f,0,0),transform.rotation);
+			Instantiate(GameObject.Find("weaponHere"),weapon.transform.position,weapon.transform.rotation);
 			AppMetrica.Instance.ReportEvent("Reward ReceiveGameWeapon");
 		}
 		if(paramReward=="ReceiveRevive"){
