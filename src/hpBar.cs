@@ -3,18 +3,18 @@ using UnityEngine;
 public class hpBar : MonoBehaviour {
 	public GameObject hpbar;
 
-	private GameObject parnt;
+	private GameObject owner;
 
 	void Start () {
 		hpbar.transform.localScale = new Vector3 (1, 1, 1);
 		// Detached so the bar keeps zero rotation while following its owner's position.
-		parnt=transform.parent.gameObject;
+		owner=transform.parent.gameObject;
 		transform.parent = null;
-		transform.eulerAngles = new Vector3 (0, 0, 0);
+		transform.eulerAngles = Vector3.zero;
 		// The owner's parent receives the bar through SetHpBar; it needs a receiver, or
 		// SendMessage logs an error.
-		parnt.transform.parent.SendMessage ("SetHpBar",hpbar);
-		if (parnt.GetComponent<BOT> ()) {
+		owner.transform.parent.SendMessage ("SetHpBar",hpbar);
+		if (owner.GetComponent<BOT> ()) {
 			foreach(Transform t in hpbar.transform)
 			{
 				if(t.name=="levelbar_shkala"){
@@ -27,6 +27,6 @@ public class hpBar : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.position = parnt.transform.position;
+		transform.position = owner.transform.position;
 	}
 }
