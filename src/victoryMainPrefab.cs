@@ -7,7 +7,7 @@ public class victoryMainPrefab : MonoBehaviour {
 	public GameObject textVictory;
 	public bool defeat;
 	private float timer;
-	private float timer2;
+	private float bgAlpha;
 	private int step;
 	void Start () {
 		resurcesContain.active = false;
@@ -23,21 +23,21 @@ public class victoryMainPrefab : MonoBehaviour {
 			textVictory.active = true;
 		}
 		// Text appears at 1s; at 4.1s the resources panel moves in and its background fades in
-		// over timer2.
+		// as bgAlpha rises.
 		if (timer > 4.1f) {
 			if(step==1){
 				step=2;
 				resurces.transform.localPosition=Vector3.zero;
 			}
-			timer2 += Time.deltaTime;
+			bgAlpha += Time.deltaTime;
 			if(!defeat){
-				resurcesBg.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0.08f, timer2);
+				resurcesBg.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0.08f, bgAlpha);
 			}else{
-				resurcesBg.GetComponent<SpriteRenderer> ().color = new Color (0.078f, 0, 0.032f, timer2);
+				resurcesBg.GetComponent<SpriteRenderer> ().color = new Color (0.078f, 0, 0.032f, bgAlpha);
 			}
 		}
 		// Contents show once the background alpha passes 0.85.
-		if (timer2 > 0.85f && step==2) {
+		if (bgAlpha > 0.85f && step==2) {
 			resurcesContain.active = true;
 			step=3;
 		}
