@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class survivalRespawn : MonoBehaviour {
 	public GameObject botPrefab;
-	private GameObject HERO;
+	private GameObject heroBody;
 	private GameObject resp;
 	private int death;
 	private int oldDeath;
 	private bool needResp;
 	void Start () {
 		needResp = true;
-		HERO = GameObject.Find ("HERO");
-		foreach (Transform t in HERO.transform) {
+		heroBody = GameObject.Find ("HERO");
+		foreach (Transform t in heroBody.transform) {
 			if (t.name == "_BodyMain") {
-				HERO = t.gameObject;
+				heroBody = t.gameObject;
 			}
 		}
 	}
@@ -34,7 +34,7 @@ public class survivalRespawn : MonoBehaviour {
 	}
 	void CheckHeroPos(){
 		// Spawns at the point away from the hero: resp2 when the hero is left of x = -27.
-		if (HERO.transform.position.x < -27) {
+		if (heroBody.transform.position.x < -27) {
 			resp = GameObject.Find ("resp2");
 		} else {
 			resp = GameObject.Find ("resp1");
